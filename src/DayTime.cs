@@ -1,0 +1,7 @@
+public enum DayTime
+{
+    Night,
+    Morning,
+    Day,
+    Evening
+}

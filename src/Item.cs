@@ -1,0 +1,10 @@
+public enum Item
+{
+    None,
+    Stick,
+    Leaf,
+    Stone,
+    Log,
+    Flax,
+    Arrow
+}

@@ -1,0 +1,7 @@
+public enum MoveDirection
+{
+    Forward,
+    Backwards,
+    Left,
+    Right
+}

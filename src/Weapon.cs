@@ -1,0 +1,10 @@
+public enum Weapon
+{
+    None,
+    Bow,
+    Spear,
+    Flint,
+    Axe,
+    Machete,
+    PickAxe
+}
