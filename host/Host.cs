@@ -31,6 +31,7 @@ public static class Host
         Scenes.RegisterPrefabs();
         Application.LoadLevel("Main Menu");
         PlayerLoop.Step();
+        PlayerLoop.Step();
     }
 
     /// <summary>Runs one command and at least one frame; returns what it prints.</summary>

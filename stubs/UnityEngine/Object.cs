@@ -76,7 +76,7 @@ namespace UnityEngine
                 foreach (FieldInfo f in t.GetFields(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly))
                 {
                     bool engine = t.Assembly == typeof(Object).Assembly;
-                    if (f.IsNotSerialized || !(engine || f.IsPublic && Serialized(f.FieldType))) continue;
+                    if (f.IsDefined(typeof(NonSerializedAttribute), false) || !(engine || f.IsPublic && Serialized(f.FieldType))) continue;
                     object v = f.GetValue(from);
                     Object target;
                     if (v is Object && map.TryGetValue((Object)v, out target)) v = target;
