@@ -8,29 +8,20 @@ public struct Vector2
 {
     public float x, y;
     public Vector2(float x, float y) { this.x = x; this.y = y; }
-    public static Vector2 zero => new(0f, 0f);
-    public static Vector2 operator +(Vector2 a, Vector2 b) => new(a.x + b.x, a.y + b.y);
-    public static Vector2 operator -(Vector2 a, Vector2 b) => new(a.x - b.x, a.y - b.y);
-    public static Vector2 operator *(Vector2 a, float d) => new(a.x * d, a.y * d);
-    public static Vector2 operator /(Vector2 a, float d) => new(a.x / d, a.y / d);
     public static implicit operator Vector3(Vector2 v) => new(v.x, v.y, 0f);
     public static implicit operator Vector2(Vector3 v) => new(v.x, v.y);
-    public override string ToString() => Invariant($"({x:F1}, {y:F1})");
 }
 
 public struct Vector3
 {
     public float x, y, z;
     public Vector3(float x, float y, float z) { this.x = x; this.y = y; this.z = z; }
-    public Vector3(float x, float y) { this.x = x; this.y = y; z = 0f; }
     public static Vector3 zero => new(0f, 0f, 0f);
     public static Vector3 one => new(1f, 1f, 1f);
     public static Vector3 up => new(0f, 1f, 0f);
     public static Vector3 down => new(0f, -1f, 0f);
     public static Vector3 forward => new(0f, 0f, 1f);
-    public static Vector3 back => new(0f, 0f, -1f);
     public static Vector3 right => new(1f, 0f, 0f);
-    public static Vector3 left => new(-1f, 0f, 0f);
     public static Vector3 operator +(Vector3 a, Vector3 b) => new(a.x + b.x, a.y + b.y, a.z + b.z);
     public static Vector3 operator -(Vector3 a, Vector3 b) => new(a.x - b.x, a.y - b.y, a.z - b.z);
     public static Vector3 operator -(Vector3 a) => new(-a.x, -a.y, -a.z);
@@ -110,7 +101,6 @@ public struct Quaternion
         float n = Mathf.Sqrt(Dot(r, r));
         return new(r.x / n, r.y / n, r.z / n, r.w / n);
     }
-    public static Quaternion Slerp(Quaternion a, Quaternion b, float t) => Lerp(a, b, t);
     public static Quaternion FromToRotation(Vector3 from, Vector3 to)
     {
         Vector3 f = from.normalized, t = to.normalized, c = Vector3.Cross(f, t);
@@ -140,16 +130,8 @@ public struct Color
         return new(x.r + (y.r - x.r) * t, x.g + (y.g - x.g) * t, x.b + (y.b - x.b) * t, x.a + (y.a - x.a) * t);
     }
     public static Color black => new(0f, 0f, 0f, 1f);
-    public static Color white => new(1f, 1f, 1f, 1f);
     public static Color red => new(1f, 0f, 0f, 1f);
-    public static Color green => new(0f, 1f, 0f, 1f);
     public static Color blue => new(0f, 0f, 1f, 1f);
-    public static Color gray => new(0.5f, 0.5f, 0.5f, 1f);
-    public static Color grey => new(0.5f, 0.5f, 0.5f, 1f);
-    public static Color yellow => new(1f, 0.921568632f, 0.0156862754f, 1f);
-    public static Color cyan => new(0f, 1f, 1f, 1f);
-    public static Color magenta => new(1f, 0f, 1f, 1f);
-    public static Color clear => new(0f, 0f, 0f, 0f);
     public static bool operator ==(Color x, Color y)
     {
         float dr = x.r - y.r, dg = x.g - y.g, db = x.b - y.b, da = x.a - y.a;
@@ -165,68 +147,44 @@ public struct Rect
 {
     public float x, y, width, height;
     public Rect(float x, float y, float width, float height) { this.x = x; this.y = y; this.width = width; this.height = height; }
-    public float xMin { get => x; set { float m = xMax; x = value; width = m - x; } }
-    public float yMin { get => y; set { float m = yMax; y = value; height = m - y; } }
-    public float xMax { get => x + width; set => width = value - x; }
-    public float yMax { get => y + height; set => height = value - y; }
-    public bool Contains(Vector2 p) => p.x >= xMin && p.x < xMax && p.y >= yMin && p.y < yMax;
+    public bool Contains(Vector2 p) => p.x >= x && p.x < x + width && p.y >= y && p.y < y + height;
     public bool Contains(Vector3 p) => Contains((Vector2)p);
     public static bool operator ==(Rect a, Rect b) => a.x == b.x && a.y == b.y && a.width == b.width && a.height == b.height;
     public static bool operator !=(Rect a, Rect b) => !(a == b);
     public override bool Equals(object o) => o is Rect r && x == r.x && y == r.y && width == r.width && height == r.height;
     public override int GetHashCode() => HashCode.Combine(x, y, width, height);
-    public override string ToString() => Invariant($"(left:{x:F2}, top:{y:F2}, width:{width:F2}, height:{height:F2})");
 }
 
 public struct Ray
 {
-    private Vector3 dir;
-    public Vector3 origin;
-    public Ray(Vector3 origin, Vector3 direction) { this.origin = origin; dir = direction.normalized; }
-    public Vector3 direction { get => dir; set => dir = value.normalized; }
-    public Vector3 GetPoint(float distance) => origin + dir * distance;
+    public Vector3 origin, direction;
+    public Ray(Vector3 origin, Vector3 direction) { this.origin = origin; this.direction = direction.normalized; }
 }
 
 public static class Mathf
 {
     public const float PI = 3.14159274f;
     public const float Infinity = float.PositiveInfinity;
-    public const float NegativeInfinity = float.NegativeInfinity;
     public const float Deg2Rad = 0.0174532924f;
     public const float Rad2Deg = 57.29578f;
-    public static readonly float Epsilon = float.Epsilon;
     public static float Sin(float f) => (float)Math.Sin(f);
     public static float Cos(float f) => (float)Math.Cos(f);
     public static float Tan(float f) => (float)Math.Tan(f);
     public static float Asin(float f) => (float)Math.Asin(f);
     public static float Acos(float f) => (float)Math.Acos(f);
-    public static float Atan(float f) => (float)Math.Atan(f);
     public static float Atan2(float y, float x) => (float)Math.Atan2(y, x);
     public static float Sqrt(float f) => (float)Math.Sqrt(f);
     public static float Abs(float f) => Math.Abs(f);
     public static int Abs(int i) => Math.Abs(i);
     public static float Min(float a, float b) => a < b ? a : b;
-    public static int Min(int a, int b) => a < b ? a : b;
     public static float Max(float a, float b) => a > b ? a : b;
-    public static int Max(int a, int b) => a > b ? a : b;
-    public static float Pow(float f, float p) => (float)Math.Pow(f, p);
-    public static float Exp(float p) => (float)Math.Exp(p);
-    public static float Log(float f) => (float)Math.Log(f);
     public static float Floor(float f) => (float)Math.Floor(f);
-    public static float Ceil(float f) => (float)Math.Ceiling(f);
-    public static float Round(float f) => (float)Math.Round(f);
-    public static int FloorToInt(float f) => (int)Math.Floor(f);
-    public static int CeilToInt(float f) => (int)Math.Ceiling(f);
     public static int RoundToInt(float f) => (int)Math.Round(f);
-    public static float Sign(float f) => f >= 0f ? 1f : -1f;
     public static float Clamp(float v, float min, float max) => v < min ? min : v > max ? max : v;
-    public static int Clamp(int v, int min, int max) => v < min ? min : v > max ? max : v;
     public static float Clamp01(float v) => v < 0f ? 0f : v > 1f ? 1f : v;
     public static float Lerp(float a, float b, float t) => a + (b - a) * Clamp01(t);
-    public static bool Approximately(float a, float b) => Abs(b - a) < Max(1E-06f * Max(Abs(a), Abs(b)), Epsilon * 8f);
     public static float Repeat(float t, float length) => t - Floor(t / length) * length;
     public static float DeltaAngle(float current, float target) { float d = Repeat(target - current, 360f); return d > 180f ? d - 360f : d; }
-    public static float MoveTowards(float current, float target, float maxDelta) => Abs(target - current) <= maxDelta ? target : current + Sign(target - current) * maxDelta;
 }
 
 public static class Random

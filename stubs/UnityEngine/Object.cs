@@ -21,7 +21,6 @@ namespace UnityEngine
         public static implicit operator bool(Object o) { return Alive(o); }
         public override bool Equals(object o) { return ReferenceEquals(this, o); }
         public override int GetHashCode() { return base.GetHashCode(); }
-        public override string ToString() { return name; }
 
         /// <summary>The object goes at the end of the frame.</summary>
         public static void Destroy(Object o) { PlayerLoop.destroyQueue.Add(o); }
@@ -107,8 +106,6 @@ namespace UnityEngine
             Attach(ownTransform);
             PlayerLoop.scene.Add(this);
         }
-
-        public GameObject() : this("New Game Object") { }
 
         public Transform transform { get { return ownTransform; } }
         public Animation animation { get { return GetComponent<Animation>(); } }

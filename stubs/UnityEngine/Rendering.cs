@@ -59,9 +59,7 @@ namespace UnityEngine
     public class Material : Object
     {
         readonly Dictionary<string, float> floats = new Dictionary<string, float>();
-        public Shader shader;
-
-        public Material(Shader shader) { this.shader = shader; }
+        public Material(Shader shader) { }
         public void SetFloat(string propertyName, float value) { floats[propertyName] = value; }
         public float GetFloat(string propertyName) { float v; return floats.TryGetValue(propertyName, out v) ? v : 0; }
     }
@@ -77,7 +75,6 @@ namespace UnityEngine
 
     public class AudioSource : Behaviour
     {
-        public AudioClip clip;
         public void Play() { Debug.Log("Sound: " + name); }
         public void PlayOneShot(AudioClip clip) { Debug.Log("Sound: " + (clip == null ? name : clip.name)); }
     }
