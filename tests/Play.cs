@@ -13,7 +13,11 @@ public abstract class Play : IDisposable
 
     protected Play() { Host.Start(SaveFolder); }
 
-    public void Dispose() { Time.timeScale = 1; }
+    public void Dispose()
+    {
+        Time.timeScale = 1;
+        Directory.Delete(SaveFolder, true);
+    }
 
     protected static string Run(string command) { return Host.Run(command); }
 
