@@ -60,40 +60,44 @@ public static class Host
                 return "";
             case "drag":
                 float dx, dy;
-                if (words.Length < 3 || !float.TryParse(words[1], out dx) || !float.TryParse(words[2], out dy)) return "Usage: drag DX DY [SECONDS]\n";
+                if (words.Length < 3 || !float.TryParse(words[1], out dx) || !float.TryParse(words[2], out dy)) return Say("Usage: drag DX DY [SECONDS]");
                 var drag = new Touch { position = new Vector2(Screen.width * 0.7f, Screen.height * 0.6f), deltaPosition = new Vector2(dx, dy), phase = TouchPhase.Moved };
                 Frames(words.Length > 3 ? seconds : 0, () => PlayerLoop.Touches.Add(drag), null);
                 return "";
             case "key":
                 KeyCode key;
-                if (!Enum.TryParse(name, out key)) return "Unknown key: " + name + "\n";
+                if (!Enum.TryParse(name, out key)) return Say("Unknown key: " + name);
                 PlayerLoop.Keys.Add(key);
                 Frames(seconds);
                 PlayerLoop.Keys.Remove(key);
                 Frames(0);
                 return "";
             case "type":
-                target = GameObject.Find(string.Join(" ", words, 1, words.Length - 2));
-                if (target == null || target.GetComponent<UIInput>() == null) return Missing(string.Join(" ", words, 1, words.Length - 2));
+                if (words.Length < 3) return Say("Usage: type NAME TEXT");
+                name = string.Join(" ", words, 1, words.Length - 2);
+                target = GameObject.Find(name);
+                if (target == null || target.GetComponent<UIInput>() == null) return Missing(name);
                 target.GetComponent<UIInput>().value = words[words.Length - 1];
                 Frames(0);
                 return "";
             case "wait":
-                Frames(words.Length > 1 ? float.Parse(words[1], CultureInfo.InvariantCulture) : 0);
+                if (words.Length != 2 || !float.TryParse(words[1], out seconds)) return Say("Usage: wait SECONDS");
+                Frames(seconds);
                 return "";
             case "show":
                 Frames(0);
                 return Show();
             default:
-                Frames(0);
-                return "Unknown command: " + words[0] + "\n";
+                return Say("Unknown command: " + words[0]);
         }
     }
 
-    static string Missing(string name)
+    static string Missing(string name) { return Say("No active object named " + name); }
+
+    static string Say(string line)
     {
         Frames(0);
-        return "No active object named " + name + "\n";
+        return line + "\n";
     }
 
     /// <summary>Frames in real time, about 60 a second, for the seconds given (one at least); a touch
