@@ -63,7 +63,7 @@ namespace UnityEngine
 
         static List<Collider> Colliders()
         {
-            return PlayerLoop.scene.Where(g => g.activeInHierarchy).SelectMany(g => g.components.OfType<Collider>()).Where(c => c.enabled && !c.destroyed).ToList();
+            return PlayerLoop.Active<Collider>().Where(c => c.enabled && !c.destroyed).ToList();
         }
 
         public static bool Raycast(Ray ray, out RaycastHit hitInfo, float distance = Mathf.Infinity, int layerMask = DefaultRaycastLayers)
@@ -109,7 +109,7 @@ namespace UnityEngine
         /// the collider of a moving object starts to overlap it.</summary>
         internal static void Step(float dt)
         {
-            foreach (Rigidbody body in PlayerLoop.scene.Where(g => g.activeInHierarchy).SelectMany(g => g.components.OfType<Rigidbody>()).ToList())
+            foreach (Rigidbody body in PlayerLoop.Active<Rigidbody>())
                 body.transform.position += body.velocity * dt;
             List<Collider> all = Colliders();
             List<Collider> movers = all.Where(c => c.GetComponent<CharacterController>() != null || c.GetComponent<Rigidbody>() != null).ToList();

@@ -30,6 +30,9 @@ namespace UnityEngine
 
         public static IEnumerable<GameObject> Objects { get { return scene.Where(g => !g.destroyed).ToList(); } }
 
+        /// <summary>The components of a type on the active objects, in the order the objects were made.</summary>
+        internal static List<T> Active<T>() { return scene.Where(g => g.activeInHierarchy).SelectMany(g => g.components.OfType<T>()).ToList(); }
+
         public static void RegisterLevel(string name, Action builder) { levels[name] = builder; }
 
         /// <summary>Takes an object's hierarchy out of the scene, to be instantiated later.</summary>
@@ -80,7 +83,7 @@ namespace UnityEngine
             Each("Update");
             RunInvokes();
             Each("LateUpdate");
-            foreach (Camera cam in scene.ToList().Where(g => g.activeInHierarchy).SelectMany(g => g.components.OfType<Camera>()).Where(c => c.enabled).ToList())
+            foreach (Camera cam in Active<Camera>().Where(c => c.enabled))
                 foreach (MonoBehaviour b in cam.gameObject.components.OfType<MonoBehaviour>().Where(b => b.enabled).ToList())
                     Call(b, "OnRenderImage", new RenderTexture(), new RenderTexture());
             foreach (Object o in destroyQueue.ToList()) Remove(o);

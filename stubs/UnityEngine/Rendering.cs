@@ -15,7 +15,7 @@ namespace UnityEngine
         /// <summary>The enabled camera tagged MainCamera.</summary>
         public static Camera main
         {
-            get { return PlayerLoop.scene.Where(g => g.tag == "MainCamera" && g.activeInHierarchy).Select(g => g.GetComponent<Camera>()).FirstOrDefault(c => c != null && c.enabled); }
+            get { return PlayerLoop.Active<Camera>().FirstOrDefault(c => c.enabled && c.tag == "MainCamera"); }
         }
 
         float Tan { get { return Mathf.Tan(fieldOfView * 0.5f * Mathf.Deg2Rad); } }
