@@ -204,6 +204,7 @@ public static class Scenes
         go.AddComponent<Animation>();
         go.GetComponent<CharacterController>().height = 3;
         go.GetComponent<KeepOnTopOfTerrain>().radius = 1.5f;
+        go.GetComponent<KeepOnTopOfTerrain>().Continuous = true;
         mob.Aggressive = mob.Carnivore = aggressive;
         mob.Drop = drop;
         mob.Animation_Idle = "Idle";

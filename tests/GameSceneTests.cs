@@ -198,6 +198,9 @@ public class GameSceneTests : Play
         Assert.InRange(Mathf.Abs(back.x), 89, 100);
         Assert.InRange(Mathf.Abs(back.z), 89, 100);
         Assert.Equal(1.5f, raptor.transform.position.y);
+        raptor.transform.position += Vector3.up * 3.5f;
+        Run("wait 1.1");
+        Assert.Equal(1.5f, raptor.transform.position.y);
     }
 
     [Fact]
@@ -245,6 +248,8 @@ public class GameSceneTests : Play
         Run("click Quit");
         Assert.Equal("Main Menu", Application.loadedLevelName);
         Assert.Equal(1, Time.timeScale);
+        Run("click Options");
+        Assert.Contains("Open: Options Panel\n", Run("show"));
     }
 
     [Fact]

@@ -26,7 +26,6 @@ public abstract class Play : IDisposable
         Run("click New Game");
         Run("type Seed Input " + seed);
         Run("click Start");
-        Run("wait 0.05");
     }
 
     protected static GameObject Find(string name) { return GameObject.Find(name); }

@@ -60,7 +60,7 @@ namespace UnityEngine
         }
 
         /// <summary>One frame: Start, FixedUpdate at 0.02 s steps, Update, invokes, LateUpdate, rendering,
-        /// then destroyed objects go and a requested level loads.</summary>
+        /// then destroyed objects go, a requested level loads and the Starts due run, before any input.</summary>
         public static void Step()
         {
             DateTime now = DateTime.Now;
@@ -89,6 +89,7 @@ namespace UnityEngine
             foreach (Object o in destroyQueue.ToList()) Remove(o);
             destroyQueue.Clear();
             if (levelToLoad != null) LoadLevel();
+            Each(null);
         }
 
         static void LoadLevel()
