@@ -24,12 +24,13 @@ public class CallAds : MonoBehaviour
 
     private void OnInterstisialsLoaded()
     {
-        // Static so CallInterstitial can read it. No shown code sets it back to false.
+        // Static so CallInterstitial can read it; an opened interstitial sets it back to false.
         InterstitialLoaded = true;
     }
 
     private void OnInterstisialsOpen()
     {
+        InterstitialLoaded = false;
     }
 
     private void OnInterstisialsClosed()

@@ -90,9 +90,9 @@ public class MovementController : MonoBehaviour {
 		
 		// Collision
 		RaycastHit hit;
-		// Downward velocity is cancelled whenever Terrain is within 10 units below, so the
-		// rigidbody rests on it instead of sinking.
-		if((velocity.y < 0) && Physics.Raycast(transform.position, -Vector3.up, out hit, 10.0f) && (hit.transform.gameObject.tag == "Terrain")){
+		// Downward velocity is cancelled once Terrain is within 1 unit (the body's half height)
+		// below, so the rigidbody falls onto it and rests there instead of sinking.
+		if((velocity.y < 0) && Physics.Raycast(transform.position, -Vector3.up, out hit, 1.0f) && (hit.transform.gameObject.tag == "Terrain")){
 			velocity.y = 0;
 		}
 		

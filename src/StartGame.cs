@@ -9,8 +9,9 @@ public class StartGame : MonoBehaviour {
 	
 	void OnClick()
 	{
-		// int.Parse throws if the field holds anything but a whole number.
-		int seed = int.Parse(GameObject.Find("Seed Input").GetComponent<UIInput>().value);
+		// Anything but a whole number in the field gives seed 0.
+		int seed;
+		int.TryParse(GameObject.Find("Seed Input").GetComponent<UIInput>().value, out seed);
 		PlayerPrefs.SetInt("Seed", seed);
 		PlayerPrefs.SetInt("GameStarted", 0);
 		GameObject.Find("Loading Label").GetComponent<UILabel>().enabled = true;

@@ -65,9 +65,10 @@ public class TouchLook : MonoBehaviour {
                 // screen gives 166 * 2 = 332 px.
                 if(touch.position.x >= Screen.width / 6 * 2){
                 
-                    // Drags with less than one pixel of horizontal motion are skipped in both
-                    // modes, including pitch.
-                    if(touch.deltaPosition.x > -1 && touch.deltaPosition.x < 1){ continue; }
+                    // Drags with less than one pixel of motion along this component's axis
+                    // (horizontal for yaw, vertical for pitch) are skipped.
+                    float along = (axes == RotationAxes.MouseX) ? touch.deltaPosition.x : touch.deltaPosition.y;
+                    if(along > -1 && along < 1){ continue; }
                     
                     // Deltas are scaled by 0.1 and clamped to ±1, so a 25 px drag gives 2.5,
                     // clamped to 1, adding 15 degrees at default sensitivity.
@@ -88,6 +89,7 @@ public class TouchLook : MonoBehaviour {
                     }else{
                         mouseY = Mathf.Clamp(mouseY, -1, 1);
                         rotationY += mouseY * sensitivityY * -1;
+                        rotationY = Mathf.Clamp(rotationY, minimumY, maximumY);
                         if(Quaternion.Angle(Quaternion.Euler(rotationY, 0, 0), transform.localRotation) < 90.0f){
                             transform.localRotation = Quaternion.Lerp(transform.localRotation, Quaternion.Euler(rotationY, 0, 0), Time.deltaTime * 10 / smoothing);
                             return;

@@ -24,10 +24,14 @@ public class GameSceneTests : Play
         Assert.Equal(15, Player.GetComponent<TouchLook>().sensitivityX);
         Run("drag 20 -20 0.3");
         Assert.InRange(Player.transform.eulerAngles.y, 5, 120);
-        Assert.InRange(Camera.main.transform.localEulerAngles.x, 5, 90);
+        Assert.InRange(Camera.main.transform.localEulerAngles.x, 5, 60.5f);
         float pitch = Camera.main.transform.localEulerAngles.x;
-        Run("drag 0.5 -20 0.2");
+        Run("drag 20 0.5 0.2");
         Assert.Equal(pitch, Camera.main.transform.localEulerAngles.x);
+        float heading = Player.transform.eulerAngles.y;
+        Run("drag 0 20 0.2");
+        Assert.True(Mathf.DeltaAngle(pitch, Camera.main.transform.localEulerAngles.x) < -5);
+        Assert.Equal(heading, Player.transform.eulerAngles.y);
     }
 
     [Fact]

@@ -103,8 +103,12 @@ public class MainMenuTests : Play
         Assert.True(CallAds.InterstitialLoaded);
         int shown = 0;
         SA_Singleton<AndroidAdMobController>.instance.OnInterstitialOpened += () => shown++;
-        for (int i = 0; i < 40; i++) new GameObject("Start " + i).AddComponent<CallInterstitial>();
-        Run("wait 0.6");
+        Time.timeScale = 25;
+        for (int i = 0; i < 40; i++)
+        {
+            new GameObject("Start " + i).AddComponent<CallInterstitial>();
+            Run("wait 0.1");
+        }
         Assert.InRange(shown, 6, 34);
     }
 

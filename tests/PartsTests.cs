@@ -39,8 +39,8 @@ public class PartsTests : Play
         var body = new GameObject("Body");
         body.transform.position = new Vector3(0, 30, 0);
         MovementController mover = body.AddComponent<MovementController>();
-        Run("wait 1.5");
-        Assert.InRange(body.transform.position.y, 9.5f, 10.5f);
+        Run("wait 2.5");
+        Assert.InRange(body.transform.position.y, 1.2f, 1.5f);
         mover.XRot = 90;
         mover.MOVING_FORWARDS = true;
         Run("wait 0.2");
