@@ -45,13 +45,16 @@ public abstract class Play : IDisposable
         Time.timeScale = 1;
     }
 
-    /// <summary>Stands the player the distance before the target, facing it, with nothing else near.</summary>
+    /// <summary>Stands the player the distance before the target, facing it, with nothing else near;
+    /// the creatures, which roam at random, go unless one is the target.</summary>
     protected static GameObject Approach(GameObject target, float distance = 2.5f, float pitch = 0)
     {
         Vector3 spot = target.transform.position;
         foreach (string tag in new[] { "Tree", "Rocks", "Bush", "Berries", "Flax", "Log", "Building" })
             foreach (GameObject other in Tagged(tag).Where(o => o != target && Vector3.Distance(o.transform.position, spot) < distance + 3))
                 UnityEngine.Object.Destroy(other);
+        if (target.tag != "Mob")
+            foreach (GameObject mob in Tagged("Mob")) UnityEngine.Object.Destroy(mob);
         Player.transform.position = new Vector3(spot.x, 0, spot.z - distance);
         Player.transform.rotation = Quaternion.identity;
         Camera.main.transform.localRotation = Quaternion.Euler(pitch, 0, 0);
