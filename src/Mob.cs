@@ -86,10 +86,10 @@ public class Mob : MonoBehaviour
 
         // Horizontal distance only; height difference is ignored.
         float distance = Vector3.Distance(transform.position, new Vector3(target.transform.position.x, transform.position.y, target.transform.position.z));
-        float distance2 = Vector3.Distance(transform.position, new Vector3(player.position.x, transform.position.y, player.position.z));
+        float playerDistance = Vector3.Distance(transform.position, new Vector3(player.position.x, transform.position.y, player.position.z));
         // A mob that falls below -100 or strays over 200 units from the player respawns near its
         // target.
-        if (transform.position.y < -100 || distance2 > 200)
+        if (transform.position.y < -100 || playerDistance > 200)
         {
             Teleport();
             return;
@@ -171,7 +171,7 @@ public class Mob : MonoBehaviour
         target = GameObject.Find("Player");
         if (Carnivore)
         {
-            float eaten = Vector3.Distance(transform.position, GameObject.Find("Player").transform.position);
+            float nearest = Vector3.Distance(transform.position, GameObject.Find("Player").transform.position);
             GameObject[] mobs = GameObject.FindGameObjectsWithTag("Mob");
             for (int i = 0; i < mobs.Length; i++)
             {
@@ -180,9 +180,9 @@ public class Mob : MonoBehaviour
                     continue;
                 }
                 float dist = Vector3.Distance(transform.position, mobs[i].transform.position);
-                if (dist < eaten)
+                if (dist < nearest)
                 {
-                    eaten = dist;
+                    nearest = dist;
                     target = mobs[i];
                 }
             }
