@@ -227,9 +227,7 @@ public class PlayerController : MonoBehaviour {
 						Craftable recipe = hit.transform.gameObject.GetComponent<Building>().OriginalBlueprint;
 						var ingredients = crafting.RecipeList[recipe];
 						foreach(Ingredient ingredient in ingredients){
-							Item item = ingredient.Item;
-							int quantity = ingredient.Quantity;
-							inventory.AddToBag(item, quantity);
+							inventory.AddToBag(ingredient.Item, ingredient.Quantity);
 							Destroy (hit.transform.gameObject);
 							GameObject.Find ("HUD Message").GetComponent<HUDMessage>().ShowMessage("Reclaimed materials");
 						}
@@ -252,9 +250,9 @@ public class PlayerController : MonoBehaviour {
 	
 		var original = Resources.Load("Projectiles/Arrow") as GameObject;
 	
-		var tmp = Instantiate(original, transform.FindChild("Projectile Source").position, Quaternion.identity) as GameObject;
+		var arrow = Instantiate(original, transform.FindChild("Projectile Source").position, Quaternion.identity) as GameObject;
 	
-		tmp.GetComponent<Projectile>().ShootTowards(destination);
+		arrow.GetComponent<Projectile>().ShootTowards(destination);
 		
 	}
 	
