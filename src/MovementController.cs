@@ -40,8 +40,8 @@ public class MovementController : MonoBehaviour {
 			XRot -= 360;
 		}
 		
-		Vector3 velocity = new Vector3(0.0f,0.0f,0.0f);
-		Vector3 rotatedVelocity = new Vector3(0.0f,0.0f,0.0f);
+		Vector3 velocity = Vector3.zero;
+		Vector3 rotatedVelocity = Vector3.zero;
 		
 		// Apply gravity
 		if(!Flying){
@@ -103,7 +103,7 @@ public class MovementController : MonoBehaviour {
 			rotatedVelocity = Quaternion.Euler(new Vector3(0, XRot, 0)) * velocity;
 		}
 		
-		rigidbody.velocity = new Vector3(rotatedVelocity.x, rotatedVelocity.y, rotatedVelocity.z);
+		rigidbody.velocity = rotatedVelocity;
 		
 	}
 	
